@@ -50,7 +50,7 @@ namespace MylibreHardwareMonitorLib
             computer.Accept(updateVisitor);
             foreach (IHardware hardware in computer.Hardware)
             {
-                returnString += hardware.Name+ "," + HardwareTypeList[((int)hardware.HardwareType)] + ":/n";
+                returnString += hardware.Name+ "," + HardwareTypeList[(int)hardware.HardwareType] + ":/n";
                 foreach (IHardware subhardware in hardware.SubHardware)
                 {
                     foreach (ISensor sensor in subhardware.Sensors)
@@ -58,13 +58,13 @@ namespace MylibreHardwareMonitorLib
                         // Sub-hardware sensors are prefixed with the sub-hardware name; a sensor
                         // without a value gives an empty value field.
                         returnString += subhardware.Name + sensor.Name 
-                            + "," + SensorTypeList[((int)sensor.SensorType)] + "," 
+                            + "," + SensorTypeList[(int)sensor.SensorType] + "," 
                             + sensor.Value.ToString() + ";/n";
                     }
                 }
                 foreach (ISensor sensor in hardware.Sensors)
                 {
-                    returnString += sensor.Name + "," + SensorTypeList[((int)sensor.SensorType)] + "," + sensor.Value.ToString() + ";/n";
+                    returnString += sensor.Name + "," + SensorTypeList[(int)sensor.SensorType] + "," + sensor.Value.ToString() + ";/n";
                 }
                 // "/p" closes each device's block in the report.
                 returnString += "/p";
